@@ -1,0 +1,12 @@
+using System;
+
+namespace FDM.DTO
+{
+    /// <summary>
+    /// Data Transfer Object
+    /// </summary>
+    [Serializable]
+    internal class ClientKeyListDTO : ListDTO<ClientKeyDTO>
+    {
+    }
+}

@@ -1,0 +1,7 @@
+using System;
+
+namespace FDM.DTO {
+	[Serializable]
+	internal class ClientKeyServerListDTO : ListDTO<ClientKeyServerDTO> {
+	}
+}

@@ -1,0 +1,7 @@
+using System;
+
+namespace FDM.DTO {
+	[Serializable]
+	internal class DrawerInOutListDTO : ListDTO<DrawerInOutDTO> {
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace FDM.DTO
+{
+	[Serializable()]
+	internal class RestErrorReplyListDTO : ListDTO<RestErrorReplyDTO>
+	{
+	}
+}

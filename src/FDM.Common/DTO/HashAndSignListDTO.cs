@@ -1,0 +1,11 @@
+using System;
+
+namespace FDM.DTO
+{
+
+  [Serializable]
+  internal class HashAndSignListDTO : ListDTO<HashAndSignDTO>
+  {
+    // FROM LISTDTO
+  }
+}

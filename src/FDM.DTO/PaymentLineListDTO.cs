@@ -1,0 +1,10 @@
+using System;
+
+namespace FDM.DTO
+{
+	[Serializable]
+	internal class PaymentLineListDTO
+		: ListDTO<PaymentLineDTO>
+	{
+	}
+}

@@ -1,0 +1,5 @@
+namespace FDM.DTO {
+  [System.Serializable]
+  internal class NoOperationListDTO : ListDTO<NoOperationDTO> {
+  }
+}

@@ -1,0 +1,15 @@
+namespace FDM.Client {
+  static class ExtensionsMethods {
+    public static System.Net.WebResponse GetResponse2(this System.Net.HttpWebRequest request) {
+      try {
+        return request.GetResponse();
+      }
+      catch (System.Net.WebException ex) {
+        if (ex.Response != null) {
+          return ex.Response;
+        }
+        throw;
+      }
+    }
+  }
+}
