@@ -30,7 +30,7 @@ namespace FDM.DTO
 		}
 		public override int GetHashCode()
 		{
-			return Encoder.Encode(this).GetHashCode();
+			return FDM.JSON.Encoder.Encode(this).GetHashCode();
 		}
 
 

@@ -1,5 +1,4 @@
 using System;
-using FDM.Responses;
 
 
 namespace FDM.DTO {

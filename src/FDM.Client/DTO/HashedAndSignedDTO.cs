@@ -1,6 +1,4 @@
 using System;
-using FDM.Responses;
-using FDM.Results;
 using JSON = FDM.JSON;
 
 

@@ -14,7 +14,6 @@ using System.Security.Cryptography;
 using FDM.DTO;
 using FDM.Client.COMInterface;
 using FDM.Rest;
-using FDM.Client.Properties;
 
 namespace FDM.Client
 {

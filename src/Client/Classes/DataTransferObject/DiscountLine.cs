@@ -130,7 +130,7 @@ namespace FDM.Client
 
             String type = FDM.Client.DiscountType.Convert(Type);
 
-            if (FDM.Client.DiscountType.Convert(type) == FDM.Client.DiscountTypes.None) throw new ArgumentOutOfRangeException("Type");
+            if (FDM.Client.DiscountType.Convert(type) == FDM.Client.DiscountTypes.Unknown) throw new ArgumentOutOfRangeException("Type");
 
             this.dto.DiscountId = DiscountId.Trim();
             this.dto.DiscountName = DiscountName.Trim();
@@ -203,7 +203,7 @@ namespace FDM.Client
             {
                 String type = FDM.Client.DiscountType.Convert(value);
 
-                if (FDM.Client.DiscountType.Convert(type) == FDM.Client.DiscountTypes.None) throw new ArgumentOutOfRangeException("value");
+                if (FDM.Client.DiscountType.Convert(type) == FDM.Client.DiscountTypes.Unknown) throw new ArgumentOutOfRangeException("value");
 
                 this.dto.DiscountType = type;
 

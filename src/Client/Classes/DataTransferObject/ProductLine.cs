@@ -91,7 +91,7 @@ namespace FDM.Client
             if (ProductId.IsNullOrWhiteSpace()) throw new ArgumentException("ProductId can not be an empty string.", "ProductId");
             if (ProductName.IsNullOrWhiteSpace()) throw new ArgumentException("ProductName can not be an empty string.", "ProductName");
 
-            if (!Enum.IsDefined(typeof(VatRates), VatRateId) || VatRateId == FDM.Client.VatRates.None) throw new ArgumentOutOfRangeException("VatRateId");
+            if (!Enum.IsDefined(typeof(VatRates), VatRateId) || VatRateId == FDM.Client.VatRates.Unknown) throw new ArgumentOutOfRangeException("VatRateId");
 
             this.dto.ProductGroupId = ProductGroupId;
             this.dto.ProductGroupName = ProductGroupName;
@@ -135,7 +135,7 @@ namespace FDM.Client
 
             VatRates VR = VatRate.Convert(VatRateId);
 
-            if (VR == FDM.Client.VatRates.None) throw new ArgumentOutOfRangeException("VatRateId");
+            if (VR == FDM.Client.VatRates.Unknown) throw new ArgumentOutOfRangeException("VatRateId");
 
             this.dto.ProductGroupId = ProductGroupId;
             this.dto.ProductGroupName = ProductGroupName;
@@ -168,7 +168,7 @@ namespace FDM.Client
             if (ProductId.IsNullOrWhiteSpace()) throw new ArgumentException("ProductId can not be an empty string.", "ProductId");
             if (ProductName.IsNullOrWhiteSpace()) throw new ArgumentException("ProductName can not be an empty string.", "ProductName");
 
-            if (!Enum.IsDefined(typeof(VatRates), VatRateId) || VatRateId == FDM.Client.VatRates.None) throw new ArgumentOutOfRangeException("VatRateId");
+            if (!Enum.IsDefined(typeof(VatRates), VatRateId) || VatRateId == FDM.Client.VatRates.Unknown) throw new ArgumentOutOfRangeException("VatRateId");
 
             this.dto.ProductId = ProductId;
             this.dto.ProductName = ProductName;
@@ -202,7 +202,7 @@ namespace FDM.Client
 
             VatRates VR = VatRate.Convert(VatRateId);
 
-            if (VR == FDM.Client.VatRates.None) throw new ArgumentOutOfRangeException("VatRateId");
+            if (VR == FDM.Client.VatRates.Unknown) throw new ArgumentOutOfRangeException("VatRateId");
 
             this.dto.ProductId = ProductId;
             this.dto.ProductName = ProductName;
@@ -246,8 +246,8 @@ namespace FDM.Client
             if (ProductId.IsNullOrWhiteSpace()) throw new ArgumentException("ProductId can not be an empty string.", "ProductId");
             if (ProductName.IsNullOrWhiteSpace()) throw new ArgumentException("ProductName can not be an empty string.", "ProductName");
 
-            if (!Enum.IsDefined(typeof(UnitOfMeasures), QuantityUnit) || QuantityUnit == FDM.Client.UnitOfMeasures.None) throw new ArgumentOutOfRangeException("QuantityUnit");
-            if (!Enum.IsDefined(typeof(VatRates), VatRateId) || VatRateId == FDM.Client.VatRates.None) throw new ArgumentOutOfRangeException("VatRateId");
+            if (!Enum.IsDefined(typeof(UnitOfMeasures), QuantityUnit) || QuantityUnit == FDM.Client.UnitOfMeasures.Unknown) throw new ArgumentOutOfRangeException("QuantityUnit");
+            if (!Enum.IsDefined(typeof(VatRates), VatRateId) || VatRateId == FDM.Client.VatRates.Unknown) throw new ArgumentOutOfRangeException("VatRateId");
 
             this.dto.ProductGroupId = ProductGroupId;
             this.dto.ProductGroupName = ProductGroupName;
@@ -298,11 +298,11 @@ namespace FDM.Client
 
             UnitOfMeasures QU = UnitOfMeasure.Convert(QuantityUnit);
 
-            if (QU == FDM.Client.UnitOfMeasures.None) throw new ArgumentOutOfRangeException("QuantityUnit");
+            if (QU == FDM.Client.UnitOfMeasures.Unknown) throw new ArgumentOutOfRangeException("QuantityUnit");
 
             VatRates VR = VatRate.Convert(VatRateId);
 
-            if (VR == FDM.Client.VatRates.None) throw new ArgumentOutOfRangeException("VatRateId");
+            if (VR == FDM.Client.VatRates.Unknown) throw new ArgumentOutOfRangeException("VatRateId");
 
             this.dto.ProductGroupId = ProductGroupId;
             this.dto.ProductGroupName = ProductGroupName;
@@ -343,8 +343,8 @@ namespace FDM.Client
             if (ProductId.IsNullOrWhiteSpace()) throw new ArgumentException("ProductId can not be an empty string.", "ProductId");
             if (ProductName.IsNullOrWhiteSpace()) throw new ArgumentException("ProductName can not be an empty string.", "ProductName");
 
-            if (!Enum.IsDefined(typeof(UnitOfMeasures), QuantityUnit) || QuantityUnit == FDM.Client.UnitOfMeasures.None) throw new ArgumentOutOfRangeException("QuantityUnit");
-            if (!Enum.IsDefined(typeof(VatRates), VatRateId) || VatRateId == FDM.Client.VatRates.None) throw new ArgumentOutOfRangeException("VatRateId");
+            if (!Enum.IsDefined(typeof(UnitOfMeasures), QuantityUnit) || QuantityUnit == FDM.Client.UnitOfMeasures.Unknown) throw new ArgumentOutOfRangeException("QuantityUnit");
+            if (!Enum.IsDefined(typeof(VatRates), VatRateId) || VatRateId == FDM.Client.VatRates.Unknown) throw new ArgumentOutOfRangeException("VatRateId");
 
             this.dto.ProductId = ProductId;
             this.dto.ProductName = ProductName;
@@ -384,11 +384,11 @@ namespace FDM.Client
 
             UnitOfMeasures QU = UnitOfMeasure.Convert(QuantityUnit);
 
-            if (QU == FDM.Client.UnitOfMeasures.None) throw new ArgumentOutOfRangeException("QuantityUnit");
+            if (QU == FDM.Client.UnitOfMeasures.Unknown) throw new ArgumentOutOfRangeException("QuantityUnit");
 
             VatRates VR = VatRate.Convert(VatRateId);
 
-            if (VR == FDM.Client.VatRates.None) throw new ArgumentOutOfRangeException("VatRateId");
+            if (VR == FDM.Client.VatRates.Unknown) throw new ArgumentOutOfRangeException("VatRateId");
 
             this.dto.ProductId = ProductId;
             this.dto.ProductName = ProductName;
@@ -513,7 +513,7 @@ namespace FDM.Client
             }
             set
             {
-                if (!Enum.IsDefined(typeof(UnitOfMeasures), value) || value == FDM.Client.UnitOfMeasures.None) throw new ArgumentOutOfRangeException("value");
+                if (!Enum.IsDefined(typeof(UnitOfMeasures), value) || value == FDM.Client.UnitOfMeasures.Unknown) throw new ArgumentOutOfRangeException("value");
                 this.dto.QuantityUnit = UnitOfMeasure.Convert(value);
             }
         }
@@ -549,7 +549,7 @@ namespace FDM.Client
             }
             set
             {
-                if (!Enum.IsDefined(typeof(VatRates), value) || value == FDM.Client.VatRates.None) throw new ArgumentOutOfRangeException("value");
+                if (!Enum.IsDefined(typeof(VatRates), value) || value == FDM.Client.VatRates.Unknown) throw new ArgumentOutOfRangeException("value");
                 this.dto.VatRateId = VatRate.Convert(value);
             }
         }

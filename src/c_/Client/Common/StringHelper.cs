@@ -1,6 +1,6 @@
 namespace FDM.Client {
   static class StringHelper {
-    internal static bool IsNullOrWhiteSpace(string value) {
+    internal static bool IsNullOrWhiteSpace(this string value) {
       if (value == null || value.Length == 0) {
         return true;
       }

@@ -4,9 +4,9 @@ using FDM.JSON;
 namespace FDM.DTO {
     // Purpose of this class is to remain compilable with the DTO classes, because in case of changes in the DTO class file, 
     // this file will not compile!
-    internal abstract class DTOHelper {
+    internal static class DTOHelper {
         #region HashedAndSignedDTO 
-        internal static HashedAndSignedDTO Init(HashedAndSignedDTO dto) {
+        internal static HashedAndSignedDTO Init(this HashedAndSignedDTO dto) {
             if (dto == null) {
                 dto = new HashedAndSignedDTO ();
             }
@@ -79,7 +79,7 @@ namespace FDM.DTO {
         }
         #endregion
         #region RestStringReplyDTO 
-        internal static RestStringReplyDTO Init(RestStringReplyDTO dto) {
+        internal static RestStringReplyDTO Init(this RestStringReplyDTO dto) {
             if (dto == null) {
                 dto = new RestStringReplyDTO ();
             }
@@ -130,7 +130,7 @@ namespace FDM.DTO {
         }
         #endregion
         #region PaymentLineDTO 
-        internal static PaymentLineDTO Init(PaymentLineDTO dto) {
+        internal static PaymentLineDTO Init(this PaymentLineDTO dto) {
             if (dto == null) {
                 dto = new PaymentLineDTO ();
             }
@@ -191,7 +191,7 @@ namespace FDM.DTO {
         }
         #endregion
         #region HashAndSignDTO 
-        internal static HashAndSignDTO Init(HashAndSignDTO dto) {
+        internal static HashAndSignDTO Init(this HashAndSignDTO dto) {
             if (dto == null) {
                 dto = new HashAndSignDTO ();
             }
@@ -280,7 +280,7 @@ namespace FDM.DTO {
         }
         #endregion
         #region ProductLineDTO 
-        internal static ProductLineDTO Init(ProductLineDTO dto) {
+        internal static ProductLineDTO Init(this ProductLineDTO dto) {
             if (dto == null) {
                 dto = new ProductLineDTO ();
             }
@@ -343,7 +343,7 @@ namespace FDM.DTO {
         }
         #endregion
         #region VatSplitLineDTO 
-        internal static VatSplitLineDTO Init(VatSplitLineDTO dto) {
+        internal static VatSplitLineDTO Init(this VatSplitLineDTO dto) {
             if (dto == null) {
                 dto = new VatSplitLineDTO ();
             }
@@ -398,7 +398,7 @@ namespace FDM.DTO {
         }
         #endregion
         #region RestNoOperationReplyDTO 
-        internal static RestNoOperationReplyDTO Init(RestNoOperationReplyDTO dto) {
+        internal static RestNoOperationReplyDTO Init(this RestNoOperationReplyDTO dto) {
             if (dto == null) {
                 dto = new RestNoOperationReplyDTO ();
             }
@@ -447,7 +447,7 @@ namespace FDM.DTO {
         }
         #endregion
         #region DrawerInOutDTO 
-        internal static DrawerInOutDTO Init(DrawerInOutDTO dto) {
+        internal static DrawerInOutDTO Init(this DrawerInOutDTO dto) {
             if (dto == null) {
                 dto = new DrawerInOutDTO ();
             }
@@ -520,7 +520,7 @@ namespace FDM.DTO {
         }
         #endregion
         #region DiscountLineDTO 
-        internal static DiscountLineDTO Init(DiscountLineDTO dto) {
+        internal static DiscountLineDTO Init(this DiscountLineDTO dto) {
             if (dto == null) {
                 dto = new DiscountLineDTO ();
             }
@@ -575,7 +575,7 @@ namespace FDM.DTO {
         }
         #endregion
         #region ClientKeyServerDTO 
-        internal static ClientKeyServerDTO Init(ClientKeyServerDTO dto) {
+        internal static ClientKeyServerDTO Init(this ClientKeyServerDTO dto) {
             if (dto == null) {
                 dto = new ClientKeyServerDTO ();
             }
@@ -624,7 +624,7 @@ namespace FDM.DTO {
         }
         #endregion
         #region ClientKeyServerAddressDTO 
-        internal static ClientKeyServerAddressDTO Init(ClientKeyServerAddressDTO dto) {
+        internal static ClientKeyServerAddressDTO Init(this ClientKeyServerAddressDTO dto) {
             if (dto == null) {
                 dto = new ClientKeyServerAddressDTO ();
             }
@@ -675,7 +675,7 @@ namespace FDM.DTO {
         }
         #endregion
         #region RestErrorReplyDTO 
-        internal static RestErrorReplyDTO Init(RestErrorReplyDTO dto) {
+        internal static RestErrorReplyDTO Init(this RestErrorReplyDTO dto) {
             if (dto == null) {
                 dto = new RestErrorReplyDTO ();
             }
@@ -724,7 +724,7 @@ namespace FDM.DTO {
         }
         #endregion
         #region ClockOnOffDTO 
-        internal static ClockOnOffDTO Init(ClockOnOffDTO dto) {
+        internal static ClockOnOffDTO Init(this ClockOnOffDTO dto) {
             if (dto == null) {
                 dto = new ClockOnOffDTO ();
             }
@@ -793,7 +793,7 @@ namespace FDM.DTO {
         }
         #endregion
         #region RestClockOnOffReplyDTO 
-        internal static RestClockOnOffReplyDTO Init(RestClockOnOffReplyDTO dto) {
+        internal static RestClockOnOffReplyDTO Init(this RestClockOnOffReplyDTO dto) {
             if (dto == null) {
                 dto = new RestClockOnOffReplyDTO ();
             }
@@ -842,7 +842,7 @@ namespace FDM.DTO {
         }
         #endregion
         #region RestHashAndSignReplyDTO 
-        internal static RestHashAndSignReplyDTO Init(RestHashAndSignReplyDTO dto) {
+        internal static RestHashAndSignReplyDTO Init(this RestHashAndSignReplyDTO dto) {
             if (dto == null) {
                 dto = new RestHashAndSignReplyDTO ();
             }
@@ -891,7 +891,7 @@ namespace FDM.DTO {
         }
         #endregion
         #region OpenDrawerDTO 
-        internal static OpenDrawerDTO Init(OpenDrawerDTO dto) {
+        internal static OpenDrawerDTO Init(this OpenDrawerDTO dto) {
             if (dto == null) {
                 dto = new OpenDrawerDTO ();
             }
@@ -952,7 +952,7 @@ namespace FDM.DTO {
         }
         #endregion
         #region NoOperationStateDTO 
-        internal static NoOperationStateDTO Init(NoOperationStateDTO dto) {
+        internal static NoOperationStateDTO Init(this NoOperationStateDTO dto) {
             if (dto == null) {
                 dto = new NoOperationStateDTO ();
             }
@@ -1007,7 +1007,7 @@ namespace FDM.DTO {
         }
         #endregion
         #region NoOperationDTO 
-        internal static NoOperationDTO Init(NoOperationDTO dto) {
+        internal static NoOperationDTO Init(this NoOperationDTO dto) {
             if (dto == null) {
                 dto = new NoOperationDTO ();
             }
@@ -1060,7 +1060,7 @@ namespace FDM.DTO {
         }
         #endregion
         #region ClockedOnOffDTO 
-        internal static ClockedOnOffDTO Init(ClockedOnOffDTO dto) {
+        internal static ClockedOnOffDTO Init(this ClockedOnOffDTO dto) {
             if (dto == null) {
                 dto = new ClockedOnOffDTO ();
             }
@@ -1137,7 +1137,7 @@ namespace FDM.DTO {
         }
         #endregion
         #region RestRedirectDTO 
-        internal static RestRedirectDTO Init(RestRedirectDTO dto) {
+        internal static RestRedirectDTO Init(this RestRedirectDTO dto) {
             if (dto == null) {
                 dto = new RestRedirectDTO ();
             }
@@ -1186,7 +1186,7 @@ namespace FDM.DTO {
         }
         #endregion
         #region RestErrorDTO 
-        internal static RestErrorDTO Init(RestErrorDTO dto) {
+        internal static RestErrorDTO Init(this RestErrorDTO dto) {
             if (dto == null) {
                 dto = new RestErrorDTO ();
             }
@@ -1235,7 +1235,7 @@ namespace FDM.DTO {
         }
         #endregion
         #region ClientKeyDTO 
-        internal static ClientKeyDTO Init(ClientKeyDTO dto) {
+        internal static ClientKeyDTO Init(this ClientKeyDTO dto) {
             if (dto == null) {
                 dto = new ClientKeyDTO ();
             }
