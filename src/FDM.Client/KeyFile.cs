@@ -359,7 +359,7 @@ namespace FDM.Client
 				throw new ArgumentException("Username");
 			if (null == Password)
 				throw new ArgumentNullException("Password");
-			if (StringHelper.IsNullOrWhiteSpace("PassPhrase"))
+			if (StringHelper.IsNullOrWhiteSpace(PassPhrase))
 				throw new ArgumentException("PassPhrase");
 
 			string[]		urls;
@@ -372,7 +372,7 @@ namespace FDM.Client
 		{
 			if (null == OldKey)
 				throw new ArgumentNullException("OldKey");
-			if (StringHelper.IsNullOrWhiteSpace("PassPhrase"))
+			if (StringHelper.IsNullOrWhiteSpace(PassPhrase))
 				throw new ArgumentException("PassPhrase");
 
 			string[]		urls;
@@ -440,7 +440,7 @@ namespace FDM.Client
 				throw new ArgumentException("Username");
 			if (null == Password)
 				throw new ArgumentNullException("Password");
-			if (StringHelper.IsNullOrWhiteSpace("PassPhrase"))
+			if (StringHelper.IsNullOrWhiteSpace(PassPhrase))
 				throw new ArgumentException("PassPhrase");
 
 			try
@@ -465,7 +465,7 @@ namespace FDM.Client
 
 			if (null == OldKey)
 				throw new ArgumentNullException("OldKey");
-			if (StringHelper.IsNullOrWhiteSpace("PassPhrase"))
+			if (StringHelper.IsNullOrWhiteSpace(PassPhrase))
 				throw new ArgumentException("PassPhrase");
 
 			try
@@ -494,7 +494,7 @@ namespace FDM.Client
 				0 == Port                                   ||
 				StringHelper.IsNullOrWhiteSpace(Username)     ||
 				null == Password                            ||
-				StringHelper.IsNullOrWhiteSpace("PassPhrase"))
+				StringHelper.IsNullOrWhiteSpace(PassPhrase))
 			{
 				return false;
 			}
@@ -522,7 +522,7 @@ namespace FDM.Client
 			KeyFile			key;
 
 			Key = null;
-			if (null == OldKey   ||   StringHelper.IsNullOrWhiteSpace("PassPhrase"))
+			if (null == OldKey   ||   StringHelper.IsNullOrWhiteSpace(PassPhrase))
 				return false;
 
 			try
