@@ -42,8 +42,8 @@ namespace Example
             NoOperationResult nop = client.NOP(new NoOperationEvent("A0000000000001", "POS-1", "Register", DateTime.Now));
             Console.WriteLine("FDM {0}, VSC {1}, server version {2}", nop.FDMSerialNumber, nop.VSCIdentificationNumber, nop.ServerVersion);
 
-            // A real POS counts its own transactions; here the second of the day stands in for that counter.
-            PosEvent sale = new PosEvent("A0000000000001", "POS-1", "Register", "81.12.31-123.53", "Chef", 1 + (int)DateTime.Now.TimeOfDay.TotalSeconds, DateTime.Now);
+            // A real POS counts its own transactions; here the millisecond of the day stands in for that counter.
+            PosEvent sale = new PosEvent("A0000000000001", "POS-1", "Register", "81.12.31-123.53", "Chef", 1 + (int)DateTime.Now.TimeOfDay.TotalMilliseconds, DateTime.Now);
             sale.IsFinalized = true;
             sale.Products.Add(new ProductLine("Coffee", "Coffee", 2, 5.00M, VatRates.VatRateA));
             sale.Products.Add(new ProductLine("Cake", "Cake", 1, 3.00M, VatRates.VatRateC));
