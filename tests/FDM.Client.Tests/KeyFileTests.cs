@@ -16,7 +16,7 @@ namespace FDM.Client.Tests
         }
 
         [Fact]
-        public void DownloadsAKeyWithUserAndPasswordOnly()
+        public void DownloadsAKeyOnlyWithTheRightPasswordAndAPassPhrase()
         {
             KeyFile key = KeyFile.DownloadFromServer("127.0.0.1", this.fixture.Server.Port, FdmServerFixture.Username, FdmServerFixture.Password, FdmServerFixture.PassPhrase);
             Assert.Equal("http://127.0.0.1:" + this.fixture.Server.Port, key.GetURL());
