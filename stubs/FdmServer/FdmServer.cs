@@ -222,11 +222,7 @@ namespace FDM.Stubs
                 }
             }
 
-            JObject reply = new JObject();
-            reply["ResponseStatus"] = true;
-            reply["Errors"] = new JArray();
-            reply["Data"] = Encrypt(key.ToString(Formatting.None), passphrase);
-            Reply = reply.ToString(Formatting.None);
+            Reply = Succeeded(true, Encrypt(key.ToString(Formatting.None), passphrase));
             return 200;
         }
 
@@ -242,12 +238,9 @@ namespace FDM.Stubs
             {
                 foreach (string salt in this.keys.Keys)
                 {
-                    using (SHA1 sha = SHA1.Create())
+                    if (hash == Convert.ToBase64String(Sha1(Method + Date + salt + Body)))
                     {
-                        if (hash == Convert.ToBase64String(sha.ComputeHash(Encoding.UTF8.GetBytes(Method + Date + salt + Body))))
-                        {
-                            return salt;
-                        }
+                        return salt;
                     }
                 }
             }
@@ -301,10 +294,7 @@ namespace FDM.Stubs
 
         private int Signed(string Id, JObject Data, out string Reply)
         {
-            JObject reply = new JObject();
-            reply["ResponseStatus"] = true;
-            reply["Data"] = Data;
-            Reply = reply.ToString(Formatting.None);
+            Reply = Succeeded(false, Data);
             this.signed[Id] = Reply;
             return 201;
         }
@@ -362,10 +352,7 @@ namespace FDM.Stubs
             data["FDMSerialNumber"] = this.settings.FDMSerialNumber;
             data["FDMMemory90"] = false;
             data["VSCIdentificationNumber"] = this.settings.VSCIdentificationNumber;
-            JObject reply = new JObject();
-            reply["ResponseStatus"] = true;
-            reply["Data"] = data;
-            Reply = reply.ToString(Formatting.None);
+            Reply = Succeeded(false, data);
             return 200;
         }
 
@@ -387,18 +374,30 @@ namespace FDM.Stubs
                 csv.Append(rate.Sum(s => (decimal)s["VatAmount"]).ToString("0.00", CultureInfo.InvariantCulture)).Append("\r\n");
             }
 
-            JObject reply = new JObject();
-            reply["ResponseStatus"] = true;
-            reply["Errors"] = new JArray();
-            reply["Data"] = csv.ToString();
-            Reply = reply.ToString(Formatting.None);
+            Reply = Succeeded(true, csv.ToString());
             return 200;
         }
 
         private static int Success(out string Reply)
         {
-            Reply = "{\"ResponseStatus\":true,\"Errors\":[]}";
+            Reply = Succeeded(true, null);
             return 200;
+        }
+
+        // A success reply, with an empty error list where the library's reply DTO has one, and the data if any.
+        private static string Succeeded(bool WithErrors, JToken Data)
+        {
+            JObject reply = new JObject();
+            reply["ResponseStatus"] = true;
+            if (WithErrors)
+            {
+                reply["Errors"] = new JArray();
+            }
+            if (null != Data)
+            {
+                reply["Data"] = Data;
+            }
+            return reply.ToString(Formatting.None);
         }
 
         private int Error(int Status, int Code, string Message, out string Reply)

@@ -54,7 +54,7 @@ namespace FDM.Client.Tests
         /// </summary>
         internal static PosEvent NewSale()
         {
-            PosEvent sale = new PosEvent(POSSerialNumber, "POS-1", "Register", OperatorId, "Chef", Interlocked.Increment(ref transactionNumber), DateTime.Now);
+            PosEvent sale = new PosEvent(POSSerialNumber, "POS-1", "Register", OperatorId, "Chef", NextTransactionNumber(), DateTime.Now);
             sale.IsFinalized = true;
             ProductLine coffee = new ProductLine("Drinks", "Drinks", "Coffee", "Coffee", 2, 5.00M, VatRates.VatRateA);
             coffee.Discounts.Add(new DiscountLine("D1", "Happy hour", DiscountTypes.ProductDiscount, 0, -0.50M));
