@@ -57,8 +57,8 @@ internal static class Log {
 
 	private static string GetCallingMethod() {
 		StackTrace st = new StackTrace();
-		// Skip 3 frames: st.GetFrame(0) is in this method; st.GetFrame(1) is in write method; st.GetFrame(2) is in Debug/Info/Warn/Exception; and st.GetFrame(3) is the calling method.
-		StackFrame sf = st.GetFrame(3);
+		// Skip 2 frames: st.GetFrame(0) is in this method; st.GetFrame(1) is in Debug/Info/Warn/Exception or the Level setter; and st.GetFrame(2) is the calling method.
+		StackFrame sf = st.GetFrame(2);
 		MethodBase mb = sf.GetMethod();
 		if(mb.IsConstructor)
 			return mb.ReflectedType.Name;

@@ -2417,11 +2417,11 @@ namespace FDM.JSON
 
             while (!error)
             {
+                if (!NextInArray(ref error) || error)
+                    break;
                 string s = GetString(ref error);
                 if (!error)
                     strings.Add(s);
-                if (!NextInArray(ref error) || error)
-                    break;
             }
 
             if (!EndOfArray(ref error) || error)
