@@ -55,6 +55,7 @@ namespace FDM.Client
 
             foreach (string url in urls)
             {
+                System.Net.Sockets.Socket socket = null;
                 try
                 {
                     Uri uri = new Uri(url);
@@ -62,7 +63,7 @@ namespace FDM.Client
                     IPAddress[] ips = System.Net.Dns.GetHostAddresses(uri.Host);
                     if (ips == null || ips.Length == 0) break;
 
-                    System.Net.Sockets.Socket socket = new System.Net.Sockets.Socket(System.Net.Sockets.AddressFamily.InterNetwork, System.Net.Sockets.SocketType.Stream, System.Net.Sockets.ProtocolType.Tcp);
+                    socket = new System.Net.Sockets.Socket(System.Net.Sockets.AddressFamily.InterNetwork, System.Net.Sockets.SocketType.Stream, System.Net.Sockets.ProtocolType.Tcp);
                     socket.Blocking = true;
                     socket.NoDelay = true;
                     socket.ReceiveTimeout = 20000;
@@ -163,6 +164,7 @@ namespace FDM.Client
 
                 }
                 catch (Exception x) { Log.Debug(x); ex = x; }
+                finally { if (socket != null) socket.Close(); }
             }
 
             if (innerException == null) innerException = ex;
@@ -263,7 +265,7 @@ namespace FDM.Client
         {
             get
             {
-                if (waithandle == null) waithandle = new ManualResetEvent(IsCompleted);
+                lock (this) if (waithandle == null) waithandle = new ManualResetEvent(IsCompleted);
                 return waithandle;
             }
         }
@@ -280,8 +282,7 @@ namespace FDM.Client
 
         private void CompleteRequest()
         {
-            completed = true;
-            if (waithandle != null) waithandle.Set();
+            lock (this) { completed = true; if (waithandle != null) waithandle.Set(); }
             if (callback != null) callback.Invoke(this);
         }
 
@@ -780,7 +781,7 @@ namespace FDM.Client
 
             if ((null != this.signature && !this.signature.Equals(instance.signature)) || (null == this.signature && null != instance.signature)) return false;
             if ((null != this.posevent && !this.posevent.Equals(instance.posevent)) || (null == this.posevent && null != instance.posevent)) return false;
-            if ((null != this.errors && !this.errors.Equals(instance.errors)) || (null == this.errors && null != instance.errors)) return false;
+            if ((null != this.errors && (null == instance.errors || !this.errors.SequenceEqual(instance.errors))) || (null == this.errors && null != instance.errors)) return false;
             if (this.printVatReceipt != instance.printVatReceipt) return false;
 
             return true;

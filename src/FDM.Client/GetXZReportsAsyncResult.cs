@@ -61,12 +61,13 @@ namespace FDM.Client
         {
           foreach (ServerAddress address in addresses)
           {
+            Socket socket = null;
             try
             {
               IPAddress[] ipa = Dns.GetHostAddresses(address.Address);
               if (ipa == null || ipa.Length == 0) break;
 
-              Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+              socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
               socket.Blocking = true;
 
               socket.NoDelay = true;
@@ -156,6 +157,11 @@ namespace FDM.Client
             {
               Log.Debug(exception);
               lastexception = exception;
+            }
+            finally
+            {
+              if (socket != null)
+                socket.Close();
             }
           }
         }
@@ -278,8 +284,9 @@ namespace FDM.Client
     {
       get
       {
-        if (waithandle == null)
-          waithandle = new ManualResetEvent(this.IsCompleted);
+        lock (this)
+          if (waithandle == null)
+            waithandle = new ManualResetEvent(this.IsCompleted);
 
         return waithandle;
       }
@@ -297,10 +304,13 @@ namespace FDM.Client
 
     private void CompleteRequest()
     {
-      completed = true;
+      lock (this)
+      {
+        completed = true;
 
-      if (waithandle != null)
-        waithandle.Set();
+        if (waithandle != null)
+          waithandle.Set();
+      }
 
       if (callback != null)
         callback(this);

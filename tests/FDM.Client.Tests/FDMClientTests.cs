@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using FDM.Client;
 using FDM.Client.COMInterface;
@@ -125,6 +126,12 @@ namespace FDM.Client.Tests
                 string day = DateTime.Now.ToString("yyyyMMdd");
 
                 Assert.Equal("X;" + day + ";A;4.50;0.78\r\nX;" + day + ";C;3.00;0.17\r\n", own.GetXZReports(DateTime.Now));
+                for (int i = 0; i < 5; i++)
+                {
+                    own.GetXZReports(DateTime.Now);
+                }
+                // The client closes its connections once read: at most the last one or two to the server are still in CLOSE_WAIT (state 08).
+                Assert.True(File.ReadAllLines("/proc/net/tcp").Count(line => line.Contains(":" + server.Port.ToString("X4") + " 08 ")) < 3);
 
                 own.BroadcastEOD();
                 string report = own.GetXZReports(DateTime.Now);
@@ -205,6 +212,8 @@ namespace FDM.Client.Tests
                 Assert.Equal("The request is not signed with a key of this server.", result.Errors[0].ErrorMessage);
 
                 Assert.Equal("9999;1001;The request is not signed with a key of this server.\r\n", refused.GetXZReports(DateTime.Now));
+                OpenDrawerEvent drawer = new OpenDrawerEvent(FdmServerFixture.POSSerialNumber, "POS-1", "Register", DateTime.Now, FdmServerFixture.OperatorId, "Chef");
+                Assert.Equal(refused.OpenDrawer(drawer), refused.OpenDrawer(drawer));
                 KeyFile renewed;
                 Assert.False(KeyFile.TryDownloadFromServer(key, FdmServerFixture.PassPhrase, out renewed));
             }

@@ -123,6 +123,7 @@ namespace FDM.Client
     	                    response = request.GetResponse2();
     	                    if (null != response)
     	                    {
+    	                        response.Close();
     	                        break;
     	                    }
                         }
@@ -150,7 +151,7 @@ namespace FDM.Client
                 if(serverAddresses != null)
                 {
                     System.Net.IPAddress[] hostaddresses;
-                    System.Net.Sockets.Socket socket;
+                    System.Net.Sockets.Socket socket = null;
                     String svcDate;
                     StringBuilder headersb;
                     Byte[] buffer;
@@ -243,6 +244,11 @@ namespace FDM.Client
                         catch(Exception ex)
                         {
                             Log.Debug(ex);
+                        }
+                        finally
+                        {
+                            if (socket != null)
+                                socket.Close();
                         }
                     }
                 }

@@ -109,7 +109,7 @@ namespace FDM.Client.COMInterface {
 
     internal void CallbackHandler(System.IAsyncResult ar) {
       if (this.iAsyncResult == null) {
-        return;
+        this.SetIAsyncResult(ar);
       }
       if (!object.Equals(ar, this.iAsyncResult)) {
         return;

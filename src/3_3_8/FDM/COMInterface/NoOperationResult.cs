@@ -119,7 +119,7 @@ namespace FDM.Client
             }
 
             if (
-                (null != this.errors && !this.errors.Equals(that.errors)) ||
+                (null != this.errors && (null == that.errors || !System.Linq.Enumerable.SequenceEqual(this.errors, that.errors))) ||
                 (null == this.errors && null != that.errors)
                 )
             {

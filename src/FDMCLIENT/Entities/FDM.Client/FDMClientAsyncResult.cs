@@ -129,12 +129,13 @@ namespace FDM.Client
 
                             do
                             {
+                                Socket socket = null;
                                 try
                                 {
                                     IPAddress[] addresses = Dns.GetHostAddresses(serverAddress.Address);
                                     if ((addresses == null) || (addresses.Length == 0)) break;
 
-                                    Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                                    socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
                                     socket.Blocking = true;
                                     socket.NoDelay = true;
                                     socket.ReceiveTimeout = (20 * 1000);
@@ -312,6 +313,11 @@ namespace FDM.Client
 
                                     finalException = ex;
                                     retrySameServer = false;
+                                }
+                                finally
+                                {
+                                    if (socket != null)
+                                        socket.Close();
                                 }
                             }
                             while ((0 < maxRetryLoopsPerServer) && (retrySameServer && !stopSearching));
@@ -617,9 +623,12 @@ namespace FDM.Client
         {
             get
             {
-                if (this.waithandle == null)
+                lock (this)
                 {
-                    this.waithandle = new ManualResetEvent(IsCompleted);
+                    if (this.waithandle == null)
+                    {
+                        this.waithandle = new ManualResetEvent(IsCompleted);
+                    }
                 }
                 return this.waithandle;
             }
@@ -637,10 +646,13 @@ namespace FDM.Client
 
         protected void CompleteRequest()
         {
-            this.completed = true;
+            lock (this)
+            {
+                this.completed = true;
 
-            if (this.waithandle != null)
-                this.waithandle.Set();
+                if (this.waithandle != null)
+                    this.waithandle.Set();
+            }
 
             if (this.callback != null)
                 this.callback.Invoke(this);

@@ -62,7 +62,7 @@ namespace FDM.Client
             if (((null != this.drawerinoutevent) && (!this.drawerinoutevent.Equals(o.drawerinoutevent))) || ((null == this.drawerinoutevent) && (null != o.drawerinoutevent)))
                 return false;
 
-            if (((null != this.errors) && (!this.errors.Equals(o.errors))) || ((null == this.errors) && (null != o.errors)))
+            if (((null != this.errors) && (null == o.errors || !this.errors.SequenceEqual(o.errors))) || ((null == this.errors) && (null != o.errors)))
                 return false;
 
             return true;

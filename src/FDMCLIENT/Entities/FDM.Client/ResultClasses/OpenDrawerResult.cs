@@ -62,7 +62,7 @@ namespace FDM.Client
             if (((null != this.opendrawerevent) && (!this.opendrawerevent.Equals(o.opendrawerevent))) || ((null == this.opendrawerevent) && (null != o.opendrawerevent)))
                 return false;
 
-            if (((null != this.errors) && (!this.errors.Equals(o.errors))) || ((null == this.errors) && (null != o.errors)))
+            if (((null != this.errors) && (null == o.errors || !this.errors.SequenceEqual(o.errors))) || ((null == this.errors) && (null != o.errors)))
                 return false;
 
             return true;
