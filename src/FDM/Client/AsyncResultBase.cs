@@ -200,15 +200,15 @@ namespace FDM.Client
                                     if (requestbytes.Length == socket.Send(requestbytes, SocketFlags.None))
                                     {
                                         SimpleHttpResponseParser parser = new SimpleHttpResponseParser();
-                                        byte[] bb = new byte[4096];
-                                        int read = socket.Receive(bb, SocketFlags.None);
+                                        byte[] buffer = new byte[4096];
+                                        int read = socket.Receive(buffer, SocketFlags.None);
 
-                                        parser.ParseBytes(bb, 0, read);
+                                        parser.ParseBytes(buffer, 0, read);
 
                                         while ((0 < read) && (!parser.IsComplete))
                                         {
-                                            read = socket.Receive(bb, SocketFlags.None);
-                                            parser.ParseBytes(bb, 0, read);
+                                            read = socket.Receive(buffer, SocketFlags.None);
+                                            parser.ParseBytes(buffer, 0, read);
                                         }
 
                                         if (parser.IsComplete)
@@ -372,7 +372,7 @@ namespace FDM.Client
                 Byte[] jsonbytes = Encoding.UTF8.GetBytes(this.jsonstring);
 
                 String dateTimeStr;
-                StringBuilder serveraddressStr;
+                StringBuilder urlBuilder;
                 String encodedRequest;
                 HttpWebRequest webrequest;
                 MethodInfo dateheadermethod;
@@ -404,19 +404,19 @@ namespace FDM.Client
 
                                     dateTimeStr = utc.ToString(@"r", CultureInfo.InvariantCulture);
 
-                                    serveraddressStr = new StringBuilder();
+                                    urlBuilder = new StringBuilder();
 
-                                    serveraddressStr.Append(serverAddress.GetURL());
-                                    serveraddressStr.Append(this.serverPath);
+                                    urlBuilder.Append(serverAddress.GetURL());
+                                    urlBuilder.Append(this.serverPath);
 
                                     // Append the requested redirect codes
                                     if (!serverList[serverListIndex].RedirectCode.IsNullOrWhiteSpace())
                                     {
-                                        serveraddressStr.Append("/");
-                                        serveraddressStr.Append(serverList[serverListIndex].RedirectCode);
+                                        urlBuilder.Append("/");
+                                        urlBuilder.Append(serverList[serverListIndex].RedirectCode);
                                     }
 
-                                    encodedRequest = serveraddressStr.ToString();
+                                    encodedRequest = urlBuilder.ToString();
 
                                     // initialize the Web request
                                     ServicePointManager.Expect100Continue = false;
@@ -446,7 +446,6 @@ namespace FDM.Client
                                     dateheadermethod.Invoke(webrequest.Headers, new[] { "Date", dateTimeStr });
 
                                     webrequest.Headers["Authorization"] = "FDM " + RestAuthentication.CreateHash("POST", dateTimeStr, this.salt, this.jsonstring);
-                                    webrequest.Proxy = null;
 
                                     webrequest.ContentType = "application/json";
                                     webrequest.ContentLength = jsonbytes.Length;
@@ -455,7 +454,7 @@ namespace FDM.Client
                                     requeststream.Write(jsonbytes, 0, jsonbytes.Length);
                                     requeststream.Close();
 
-                                    webresponse = webrequest.GetResponse2();
+                                    webresponse = webrequest.GetResponseEvenOnError();
                                     if (null != webresponse)
                                     {
                                         responsestream = webresponse.GetResponseStream();

@@ -12,7 +12,7 @@ namespace FDM.Client
         /// <returns></returns>
         public static bool Compare(ClockingTypes a, string b)
         {
-            return ((int)a) == ((int)Convert(b));
+            return a == Convert(b);
         }
 
         /// <summary>

@@ -70,7 +70,7 @@ namespace FDM.Client
                     socket.SendTimeout = 20000;
                     socket.Connect(ips, uri.Port);
 
-                    string datestring = System.DateTime.Now.ToUniversalTime().ToUniversalTime().ToString("r", System.Globalization.CultureInfo.InvariantCulture);
+                    string datestring = System.DateTime.Now.ToUniversalTime().ToString("r", System.Globalization.CultureInfo.InvariantCulture);
 
                     StringBuilder sb = new StringBuilder();
 
@@ -183,7 +183,7 @@ namespace FDM.Client
 
                 try
                 {
-                    string datestring = System.DateTime.Now.ToUniversalTime().ToUniversalTime().ToString("r", System.Globalization.CultureInfo.InvariantCulture);
+                    string datestring = System.DateTime.Now.ToUniversalTime().ToString("r", System.Globalization.CultureInfo.InvariantCulture);
 
                     HttpWebRequest downloadrequest = (HttpWebRequest)HttpWebRequest.Create(url);
                     downloadrequest.Timeout = 20000;
@@ -208,7 +208,7 @@ namespace FDM.Client
                         downloadrequest.Headers["Authorization"] = "BASIC " + RestAuthentication.EncodeBasic(username, password);
                     }
 
-                    WebResponse response = downloadrequest.GetResponse2();
+                    WebResponse response = downloadrequest.GetResponseEvenOnError();
                     if (response != null)
                     {
                         if (HttpStatusCode.OK == ((HttpWebResponse)response).StatusCode)

@@ -116,20 +116,19 @@ namespace FDM.Client {
 				// Step 3. Create Triple DES service provider
 				#region ---------------------------------
 				UTF8Encoding utf8 = new UTF8Encoding();
-				TripleDESCryptoServiceProvider TDsp = new TripleDESCryptoServiceProvider();
+				TripleDESCryptoServiceProvider tDESalg = new TripleDESCryptoServiceProvider();
 
 				// This is our secret key. Must be the same on every system in order to 
 				// be able to decrypt.
 				MD5CryptoServiceProvider provider = new MD5CryptoServiceProvider();
-				TDsp.Key = provider.ComputeHash(utf8.GetBytes(passphrase));
+				tDESalg.Key = provider.ComputeHash(utf8.GetBytes(passphrase));
 
 				// Step 4. Set the initialization vector
-				TDsp.IV = iv;
+				tDESalg.IV = iv;
 
 				//Step 5. Create a decryptor
-				byte[] encryptedData = bytes;
-				ICryptoTransform crypto = TDsp.CreateDecryptor();
-				byte[] plainText = crypto.TransformFinalBlock(encryptedData, 2 + ivLength, encryptedData.Length - 2- ivLength);
+				ICryptoTransform crypto = tDESalg.CreateDecryptor();
+				byte[] plainText = crypto.TransformFinalBlock(bytes, 2 + ivLength, bytes.Length - 2- ivLength);
 				return utf8.GetString(plainText, 0, plainText.Length);
 				#endregion
 			} catch(Exception ex) {

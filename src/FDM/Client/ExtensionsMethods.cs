@@ -1,6 +1,6 @@
 namespace FDM.Client {
   static class ExtensionsMethods {
-    public static System.Net.WebResponse GetResponse2(this System.Net.HttpWebRequest request) {
+    public static System.Net.WebResponse GetResponseEvenOnError(this System.Net.HttpWebRequest request) {
       try {
         return request.GetResponse();
       }

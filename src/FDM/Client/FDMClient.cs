@@ -119,8 +119,7 @@ namespace FDM.Client
     	                    method = request.Headers.GetType().GetMethod("AddWithoutValidate", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
     	                    method.Invoke(request.Headers, new string[] { "Date", svcDate });
     	                    request.Headers["Authorization"] = "FDM " + RestAuthentication.CreateHash("GET", svcDate, salt, String.Empty);
-                            request.Proxy = null;
-    	                    response = request.GetResponse2();
+    	                    response = request.GetResponseEvenOnError();
     	                    if (null != response)
     	                    {
     	                        response.Close();
@@ -634,7 +633,7 @@ namespace FDM.Client
         COMAsyncResult IFDMClient.BeginHashAndSign1(PosEvent Event, ICOMAsyncCallback Callback, Object State)
         {
             COMAsyncResult result = new COMAsyncResult(Callback, State);
-            return result.SetIAsyncResult(BeginHashAndSign(Event, new AsyncCallback(result.CallbackHandler), (object)result));
+            return result.SetIAsyncResult(BeginHashAndSign(Event, new AsyncCallback(result.CallbackHandler), result));
         }
         
         public IAsyncResult BeginHashAndSign(ClockOnOffEvent Event, AsyncCallback Callback, Object State)
@@ -655,7 +654,7 @@ namespace FDM.Client
         COMAsyncResult IFDMClient.BeginHashAndSign2(ClockOnOffEvent Event, ICOMAsyncCallback Callback, Object State)
         {
             COMAsyncResult result = new COMAsyncResult(Callback, State);
-            return result.SetIAsyncResult(BeginHashAndSign(Event, new AsyncCallback(result.CallbackHandler), (object)result));
+            return result.SetIAsyncResult(BeginHashAndSign(Event, new AsyncCallback(result.CallbackHandler), result));
         }
 
         public PosEventSignResult EndHashAndSign(IAsyncResult ar)
@@ -682,8 +681,7 @@ namespace FDM.Client
                 }
                 if (result.IsCompleted)
                 {
-                	PosEventSignResult signResult = result.GetSignResult();
-	                return signResult;
+                	return result.GetSignResult();
                 }
             }
             catch (Exception)
@@ -732,7 +730,7 @@ namespace FDM.Client
         COMAsyncResult IFDMClient.BeginOpenDrawer(OpenDrawerEvent Event, ICOMAsyncCallback Callback, Object State)
         {
             COMAsyncResult result = new COMAsyncResult(Callback, State);
-            return result.SetIAsyncResult(BeginOpenDrawer(Event, new AsyncCallback(result.CallbackHandler), (object)result));
+            return result.SetIAsyncResult(BeginOpenDrawer(Event, new AsyncCallback(result.CallbackHandler), result));
         }
 
         public OpenDrawerResult EndOpenDrawer(IAsyncResult ar)
@@ -808,7 +806,7 @@ namespace FDM.Client
         COMAsyncResult IFDMClient.BeginDrawerInOut(DrawerInOutEvent Event, ICOMAsyncCallback Callback, Object State)
         {
             COMAsyncResult result = new COMAsyncResult(Callback, State);
-            return result.SetIAsyncResult(BeginDrawerInOut(Event, new AsyncCallback(result.CallbackHandler), (object)result));
+            return result.SetIAsyncResult(BeginDrawerInOut(Event, new AsyncCallback(result.CallbackHandler), result));
         }
 
         public DrawerInOutResult EndDrawerInOut(IAsyncResult ar)
@@ -884,7 +882,7 @@ namespace FDM.Client
         COMAsyncResult IFDMClient.BeginNOP(NoOperationEvent Event, ICOMAsyncCallback Callback, Object State)
         {
             COMAsyncResult result = new COMAsyncResult(Callback, State);
-            return result.SetIAsyncResult(BeginNOP(Event, new AsyncCallback(result.CallbackHandler), (object)result));
+            return result.SetIAsyncResult(BeginNOP(Event, new AsyncCallback(result.CallbackHandler), result));
         }
 
         public NoOperationResult EndNOP(IAsyncResult ar)
@@ -956,7 +954,7 @@ namespace FDM.Client
         COMAsyncResult IFDMClient.BeginGetXZReports(DateTime Date, ICOMAsyncCallback Callback, Object State)
         {
             COMAsyncResult result = new COMAsyncResult(Callback, State);
-            return result.SetIAsyncResult(BeginGetXZReports(Date, new AsyncCallback(result.CallbackHandler), (object)result));
+            return result.SetIAsyncResult(BeginGetXZReports(Date, new AsyncCallback(result.CallbackHandler), result));
         }
         
         public String EndGetXZReports(IAsyncResult ar)

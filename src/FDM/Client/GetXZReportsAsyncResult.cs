@@ -219,19 +219,17 @@ namespace FDM.Client
               mi.Invoke(request.Headers, new string[] { "Date", date });
 
               request.Headers["Authorization"] = "FDM " + Rest.RestAuthentication.CreateHash("GET", date, salt, string.Empty);
-              request.Proxy = null;
 
-              WebResponse response = request.GetResponse2();
+              WebResponse response = request.GetResponseEvenOnError();
               if (response != null)
               {
                 System.IO.Stream responsestream = response.GetResponseStream();
-                System.IO.StreamReader postreadstream = new System.IO.StreamReader(responsestream);
-                string responsejson = postreadstream.ReadToEnd().Trim();
-                HttpStatusCode status = ((HttpWebResponse)response).StatusCode;
+                System.IO.StreamReader responsereader = new System.IO.StreamReader(responsestream);
+                string responsejson = responsereader.ReadToEnd().Trim();
 
-                postreadstream.Close();
+                responsereader.Close();
                 responsestream.Close();
-                postreadstream.Dispose();
+                responsereader.Dispose();
                 responsestream.Dispose();
                 response.Close();
 

@@ -122,7 +122,7 @@ namespace FDM.Client
 						}
 						else if ("InjectLoopbackIPv4" == types[i])
 						{
-							injecturl = (80 == address.Port) ? "http://" + "127.0.0.1" : "http://" + "127.0.0.1" + ":" + address.Port.ToString();
+							injecturl = (80 == address.Port) ? "http://127.0.0.1" : "http://127.0.0.1:" + address.Port.ToString();
 							if (!urls.Contains(injecturl))
 								urls.Add(injecturl);
 						}

@@ -6,6 +6,5 @@ namespace FDM.DTO
   [Serializable]
   internal class HashAndSignListDTO : ListDTO<HashAndSignDTO>
   {
-    // FROM LISTDTO
   }
 }
