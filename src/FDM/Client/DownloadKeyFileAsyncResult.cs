@@ -1,14 +1,10 @@
 using System;
-using System.Collections.Generic;
-using System.Linq;
 using System.Text;
 using System.Net;
 using System.IO;
 using System.Threading;
-using FDM.JSON;
 using FDM.Rest;
 using FDM.DTO;
-using FDM.Client.COMInterface;
 
 namespace FDM.Client
 {
