@@ -24,6 +24,7 @@ namespace FDM.Client.Tests
             Assert.Equal("R1", grouped[0].DiscountId);
             Assert.Equal(-0.80M, grouped[0].DiscountAmount);
             Assert.Equal(-0.50M, coffee.Discounts[0].DiscountAmount);
+            Assert.DoesNotContain("\n", coffee.Discounts[0].ToString(false));
         }
 
         [Fact]
@@ -76,6 +77,7 @@ namespace FDM.Client.Tests
             Assert.False(Operator.ValidateOperatorId("01.01.01-123.02"));
             Assert.False(Operator.ValidateOperatorId("81.12.31/123.53"));
             Assert.False(Operator.ValidateOperatorId("811231123530"));
+            Assert.False(Operator.ValidateOperatorId("1.96"));
             Assert.Null(Operator.FormatOperatorId("81.12.31-123.54"));
         }
 

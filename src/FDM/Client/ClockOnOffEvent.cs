@@ -463,7 +463,7 @@ namespace FDM.Client
 
         public override string ToString()
         {
-            return FDM.JSON.Formatter.Format(FDM.JSON.Encoder.Encode(this.GetClockOnOffDTO()));
+            return FDM.JSON.Encoder.Encode(this.GetClockOnOffDTO());
         }
 
         public string ToString(bool Formatted)

@@ -292,7 +292,7 @@ namespace FDM.Client
         /// </returns>
         public override string ToString()
         {
-            return Formatter.Format(Encoder.Encode(this.GetDiscountLineDTO()));
+            return Encoder.Encode(this.GetDiscountLineDTO());
         }
 
         /// <summary>

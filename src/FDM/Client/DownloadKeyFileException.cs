@@ -24,6 +24,7 @@ namespace FDM.Client
 		{
 		}
 		internal DownloadKeyFileException(SerializationInfo info,StreamingContext context)
+			: base(info,context)
 		{
 		}
 	}

@@ -48,6 +48,7 @@ namespace FDM.Client
         /// <param name="info">The <see cref="System.Runtime.Serialization.SerializationInfo" /> that holds the serialized object data about the exception being thrown.</param>
         /// <param name="context">The <see cref="System.Runtime.Serialization.StreamingContext" /> that contains contextual information about the source or destination.</param>
         internal DrawerInOutException(SerializationInfo info, StreamingContext context)
+            : base(info, context)
         {
         }
 

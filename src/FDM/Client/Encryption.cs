@@ -40,7 +40,10 @@ namespace FDM.Client {
 				tDESalg.GenerateIV();
 
 				// Step 3. Create and run the encryptor - this is where the encryption occurs
-				byte[] encryptedData = tDESalg.CreateEncryptor().TransformFinalBlock(dataToEncrypt, 0, dataToEncrypt.Length);
+				ICryptoTransform encryptor = tDESalg.CreateEncryptor();
+				byte[] encryptedData = encryptor.TransformFinalBlock(dataToEncrypt, 0, dataToEncrypt.Length);
+				encryptor.Dispose();
+				MD5provider.Dispose();
 
 				// Step 4. What's returned is the bytes of the encrypted data, including
 				// the bytes of the initialization vector
@@ -61,6 +64,7 @@ namespace FDM.Client {
 					ret.Append(HEX[currentByte & 0xf]);
 				}
 
+				tDESalg.Dispose();
 				return ret.ToString();
 			} catch(Exception ex) {
 				Log.Debug(ex);
@@ -129,6 +133,9 @@ namespace FDM.Client {
 				//Step 5. Create a decryptor
 				ICryptoTransform crypto = tDESalg.CreateDecryptor();
 				byte[] plainText = crypto.TransformFinalBlock(bytes, 2 + ivLength, bytes.Length - 2- ivLength);
+				crypto.Dispose();
+				tDESalg.Dispose();
+				provider.Dispose();
 				return utf8.GetString(plainText, 0, plainText.Length);
 				#endregion
 			} catch(Exception ex) {

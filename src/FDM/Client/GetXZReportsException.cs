@@ -24,6 +24,7 @@ namespace FDM.Client
             : base(message, inner) { }
 
         internal GetXZReportsException(SerializationInfo info, StreamingContext context)
+            : base(info, context)
         { }
     }
 }

@@ -28,6 +28,7 @@ namespace FDM.Client
         }
 
         internal HashAndSignException(SerializationInfo info, StreamingContext context)
+            : base(info, context)
         {
 
         }

@@ -30,6 +30,7 @@ namespace FDM.Client
     }
 
     internal NoOperationException(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+      : base(info, context)
     {
     }
   }

@@ -24,6 +24,7 @@ namespace FDM.Client
 		{
 		}
 		internal OpenDrawerException(SerializationInfo info,StreamingContext context)
+			: base(info,context)
 		{
 		}
 	}

@@ -102,7 +102,7 @@ namespace FDM.Client
                 }
             }
 
-            if (!Operator.ValidateOperatorId(number))
+            if (11 != digits || !Operator.ValidateOperatorId(number))
             {
                 return false;
             }

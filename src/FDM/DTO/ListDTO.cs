@@ -58,7 +58,10 @@ namespace FDM.DTO
 		/// <returns>A hashcode for this instance</returns>
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			int hash = 0;
+			foreach (T item in this)
+				if (null != item) hash = unchecked(hash + item.GetHashCode());
+			return hash;
 		}
 	}
 }

@@ -76,7 +76,7 @@ namespace FDM.Rest
             try
             {
                 byte[]  array = Convert.FromBase64String(s);
-                string[] arr = Encoding.UTF8.GetString(array, 0, array.Length).Split(new char[] { ':' });
+                string[] arr = Encoding.UTF8.GetString(array, 0, array.Length).Split(new char[] { ':' }, 2);
 
                 if (arr != null && 2 == arr.Length)
                 {
