@@ -78,6 +78,7 @@ namespace FDM.Client.Tests
             Assert.Equal(ClockingTypes.ClockOn, result.ClockingType);
             Assert.True(0 < result.Signature.TicketNumber);
             Assert.Equal("WORK IN", result.Event.Products[0].ProductName);
+            Assert.DoesNotContain("\n", clocking.ToString(false));
         }
 
         [Fact]
@@ -113,6 +114,14 @@ namespace FDM.Client.Tests
             string formatted = result.ToString(true);
             Assert.Contains("\n", formatted);
             Assert.Equal(result.ToString(), formatted.Replace("\r", "").Replace("\n", "").Replace("\t", "").Replace(" ", ""));
+
+            // End waits for the request, and a callback that throws neither sends it again nor is called twice.
+            int calls = 0;
+            IAsyncResult ar = this.client.BeginNOP(new NoOperationEvent(FdmServerFixture.POSSerialNumber, "POS-1", "Register", DateTime.Now),
+                delegate { if (1 == Interlocked.Increment(ref calls)) throw new InvalidOperationException(); }, null);
+            Assert.Equal("BFDM0123456", this.client.EndNOP(ar).FDMSerialNumber);
+            Thread.Sleep(500);
+            Assert.Equal(1, calls);
         }
 
         [Fact]

@@ -20,6 +20,8 @@ namespace FDM.Client.Tests
         {
             KeyFile key = KeyFile.DownloadFromServer("127.0.0.1", this.fixture.Server.Port, FdmServerFixture.Username, FdmServerFixture.Password, FdmServerFixture.PassPhrase);
             Assert.Equal("http://127.0.0.1:" + this.fixture.Server.Port, key.GetURL());
+            IAsyncResult ar = KeyFile.BeginDownloadFromServer("127.0.0.1", this.fixture.Server.Port, FdmServerFixture.Username, FdmServerFixture.Password, FdmServerFixture.PassPhrase, null, null);
+            Assert.Equal(key.GetURL(), KeyFile.EndDownloadFromServer(ar).GetURL());
 
             KeyFile refused;
             Assert.False(KeyFile.TryDownloadFromServer("127.0.0.1", this.fixture.Server.Port, FdmServerFixture.Username, "wrong", FdmServerFixture.PassPhrase, out refused));

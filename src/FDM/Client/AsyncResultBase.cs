@@ -397,6 +397,7 @@ namespace FDM.Client
 
                             do
                             {
+                                webresponse = null;
                                 try
                                 {
                                     DateTime now = DateTime.Now;
@@ -572,6 +573,11 @@ namespace FDM.Client
                                     finalException = ex;
                                     retrySameServer = false;
                                 }
+                                finally
+                                {
+                                    if (null != webresponse)
+                                        webresponse.Close();
+                                }
                             }
                             while ((0 < maxRetryLoopsPerServer) && (retrySameServer && !stopSearching));
 
@@ -653,8 +659,16 @@ namespace FDM.Client
                     this.waithandle.Set();
             }
 
-            if (this.callback != null)
-                this.callback.Invoke(this);
+            // The request is done: a failing callback of the caller must not send it again.
+            try
+            {
+                if (this.callback != null)
+                    this.callback.Invoke(this);
+            }
+            catch (Exception ex)
+            {
+                Log.Debug(ex);
+            }
         }
     }
 }

@@ -57,7 +57,7 @@ namespace FDM.Client
                     Uri uri = new Uri(url);
 
                     IPAddress[] ips = System.Net.Dns.GetHostAddresses(uri.Host);
-                    if (ips == null || ips.Length == 0) break;
+                    if (ips == null || ips.Length == 0) continue;
 
                     socket = new System.Net.Sockets.Socket(System.Net.Sockets.AddressFamily.InterNetwork, System.Net.Sockets.SocketType.Stream, System.Net.Sockets.ProtocolType.Tcp);
                     socket.Blocking = true;
@@ -177,6 +177,7 @@ namespace FDM.Client
                 if (salt == null && !passphrase.IsNullOrWhiteSpace()) // not for FDM 3.0 protocol
                     url = url + "/" + System.Web.HttpUtility.UrlEncode(passphrase);
 
+                WebResponse response = null;
                 try
                 {
                     string datestring = System.DateTime.Now.ToUniversalTime().ToString("r", System.Globalization.CultureInfo.InvariantCulture);
@@ -204,7 +205,7 @@ namespace FDM.Client
                         downloadrequest.Headers["Authorization"] = "BASIC " + RestAuthentication.EncodeBasic(username, password);
                     }
 
-                    WebResponse response = downloadrequest.GetResponseEvenOnError();
+                    response = downloadrequest.GetResponseEvenOnError();
                     if (response != null)
                     {
                         if (HttpStatusCode.OK == ((HttpWebResponse)response).StatusCode)
@@ -244,6 +245,7 @@ namespace FDM.Client
                     }
                 }
                 catch (Exception x) { Log.Debug(x); ex = x; }
+                finally { if (response != null) response.Close(); }
             }
             
             if (innerException == null) innerException = ex;
@@ -279,7 +281,9 @@ namespace FDM.Client
         private void CompleteRequest()
         {
             lock (this) { completed = true; if (waithandle != null) waithandle.Set(); }
-            if (callback != null) callback.Invoke(this);
+            // The download is done: a failing callback of the caller must not start it again.
+            try { if (callback != null) callback.Invoke(this); }
+            catch (Exception x) { Log.Debug(x); }
         }
 
         #endregion

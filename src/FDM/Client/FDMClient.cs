@@ -237,7 +237,7 @@ namespace FDM.Client
                             }
                             else
                             {
-                                break;
+                                continue;
                             }
                         }
                         catch(Exception ex)
@@ -679,7 +679,7 @@ namespace FDM.Client
                         asyncOperations.Remove(ar);
                     }
                 }
-                if (result.IsCompleted)
+                if (result.AsyncWaitHandle.WaitOne())
                 {
                 	return result.GetSignResult();
                 }
@@ -755,7 +755,7 @@ namespace FDM.Client
                         asyncOperations.Remove(ar);
                     }
                 }
-                if (result.IsCompleted)
+                if (result.AsyncWaitHandle.WaitOne())
                 {
                 	return result.GetOpenDrawerResult();
                 }
@@ -831,7 +831,7 @@ namespace FDM.Client
                         asyncOperations.Remove(ar);
                     }
                 }
-                if (result.IsCompleted)
+                if (result.AsyncWaitHandle.WaitOne())
                 {
                 	return result.GetDrawerInOutResult();
                 }
@@ -907,7 +907,7 @@ namespace FDM.Client
                         asyncOperations.Remove(ar);
                     }
                 }
-                if (result.IsCompleted)
+                if (result.AsyncWaitHandle.WaitOne())
                 {
                 	return result.GetNoOperationResult();
                 }
@@ -979,7 +979,7 @@ namespace FDM.Client
                         asyncOperations.Remove(ar);
                     }
                 }
-                if (result.IsCompleted)
+                if (result.AsyncWaitHandle.WaitOne())
                 {
                 	return result.GetData();
                 }

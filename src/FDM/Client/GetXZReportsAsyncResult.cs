@@ -65,7 +65,7 @@ namespace FDM.Client
             try
             {
               IPAddress[] ipa = Dns.GetHostAddresses(address.Address);
-              if (ipa == null || ipa.Length == 0) break;
+              if (ipa == null || ipa.Length == 0) continue;
 
               socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
               socket.Blocking = true;
@@ -185,6 +185,7 @@ namespace FDM.Client
         {
           foreach (ServerAddress address in addresses)
           {
+            WebResponse response = null;
             try
             {
               string date = DateTime.SpecifyKind(DateTime.Now.ToUniversalTime(), DateTimeKind.Utc).ToString("r", CultureInfo.InvariantCulture);
@@ -220,7 +221,7 @@ namespace FDM.Client
 
               request.Headers["Authorization"] = "FDM " + Rest.RestAuthentication.CreateHash("GET", date, salt, string.Empty);
 
-              WebResponse response = request.GetResponseEvenOnError();
+              response = request.GetResponseEvenOnError();
               if (response != null)
               {
                 System.IO.Stream responsestream = response.GetResponseStream();
@@ -262,6 +263,11 @@ namespace FDM.Client
             {
               Log.Debug(exception);
               lastexception = exception;
+            }
+            finally
+            {
+              if (response != null)
+                response.Close();
             }
           }
         }
@@ -310,8 +316,16 @@ namespace FDM.Client
           waithandle.Set();
       }
 
-      if (callback != null)
-        callback(this);
+      // The request is done: a failing callback of the caller must not send it again.
+      try
+      {
+        if (callback != null)
+          callback(this);
+      }
+      catch (Exception exception)
+      {
+        Log.Debug(exception);
+      }
     }
 
     internal string GetData()

@@ -415,7 +415,7 @@ namespace FDM.Client
 						KeyFile.asyncOperations.Remove(ar);
 				}
 
-				if (dasync.IsCompleted)
+				if (dasync.AsyncWaitHandle.WaitOne())
 					key = dasync.GetKeyFile();
 			}
 			catch (Exception)
